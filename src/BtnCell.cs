@@ -130,6 +130,9 @@ public class BtnCell : MonoBehaviour {
 	}
 
 	public void Effected(Color color) {
+		bg.transform.GetComponent<UISprite>().color 			= color;
+		bg.transform.GetComponent<UISprite>().alpha 			= ConfigContainer.EnlargeAlpha;
+		Invoke("ResetAffected", ConfigContainer.durationStay);
 	}
 
 	void ResetAffected() {

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Splash start button: once clicked, its background fills at 0.02 per frame, then the level scene
+/// Splash start button: once clicked, its background fills at 0.02 per frame, then the menu scene
 /// loads.
 /// </summary>
 public class BtnStartSplash : MonoBehaviour {
@@ -55,6 +55,6 @@ public class BtnStartSplash : MonoBehaviour {
 	
 	private void MoveOn() {
 		
-		Application.LoadLevel("SceneLevel");
+		Application.LoadLevel("SceneZero");
 	}
 }

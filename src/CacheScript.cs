@@ -16,6 +16,13 @@ public class CacheScript : MonoBehaviour {
 	
 		// do : prevent any release until close apps
 		GameObject.DontDestroyOnLoad(gameObject);
+
+		// sound sources live here with the cache, and a level left open last time is reported
+		SoundManager.i.listener		= gameObject.AddComponent<AudioListener>();
+		SoundManager.i.bgmSource	= gameObject.AddComponent<AudioSource>();
+		SoundManager.i.sfxSource	= new List<AudioSource>() { gameObject.AddComponent<AudioSource>(), gameObject.AddComponent<AudioSource>(), gameObject.AddComponent<AudioSource>() };
+		SoundManager.i.Cache();
+		ZeroAnalytics.Init();
 	}
 
 	void Update () {

@@ -26,7 +26,7 @@ public class DiffContainer : MonoBehaviour {
 	}
 
 	void Start () {
-	
+		SetDifficulty (difficulty);
 	}
 	
 	void Update () {

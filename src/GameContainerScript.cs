@@ -49,8 +49,19 @@ public class GameContainerScript : MonoBehaviour {
 
 	public bool isClickable = true;
 
+	/// <summary>
+	/// Stage numbers count from 1 over the NO SWEAT boards, which are 3x3.
+	/// </summary>
 	private void InitStage(){
-		
+		LevelData data = DataConfig.i.GetLevelData(DataConfig.MODE_NUMBER, DataConfig.i.GetDiffIndex(DataConfig.DIFF_NOSWEAT), level-1);
+		string[] values = data.Sets.Split(","[0]);
+		for(int i=0;i<9;i++){
+			GetBtnCellScript(i).SetNumber(int.Parse(values[i]));
+		}
+		moves = data.moves;
+		btnNext.SetActive(false);
+		isClickable = true;
+		UpdateMove();
 	}
 
 	private void UpdateMove(){
@@ -62,6 +73,8 @@ public class GameContainerScript : MonoBehaviour {
 	/// is spent.
 	/// </summary>
 	public void CellPressed(int index, int value){
+		// the tapped cell has reported, so clicks open again unless the board ends below
+		ResetTimer();
 		List<int> ary = GetAffection(index);
 		foreach(var i in ary){
 			Debug.Log ("affected : "+i);
@@ -107,8 +120,7 @@ public class GameContainerScript : MonoBehaviour {
 	}
 
 	private List<int> GetAffection(int index){
-		List<int> ary = new List<int>();
-		return ary;
+		return ZeroUtil.GetAffected(index, 3, 3);
 	}
 
 	private BtnCell GetBtnCellScript(int index){

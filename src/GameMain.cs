@@ -106,6 +106,7 @@ public class GameMain : MonoBehaviour {
 		// restored once, then InitialX is reset to 0.
 		if(InitialX!=0){
 			this.gameObject.transform.localPosition = new Vector3(InitialX,0,0);
+			gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().SetDiff (GamePMNoAd.difficulty);
 			if(PrevLevel!=-1)
 			{
 				gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().MarkLevel (PrevLevel);
@@ -132,9 +133,13 @@ public class GameMain : MonoBehaviour {
 
 	
 	void OnEnable(){
+		UIEventListener.Get(gameObject).onDrag += OnDragPage;
+		UIEventListener.Get(gameObject).onDragEnd += OnDragEndPage;
 	}
 	
 	void OnDisable(){
+		UIEventListener.Get(gameObject).onDrag -= OnDragPage;
+		UIEventListener.Get(gameObject).onDragEnd -= OnDragEndPage;
 	}
 
 	/*

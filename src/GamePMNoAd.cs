@@ -382,8 +382,6 @@ public class GamePMNoAd : MonoBehaviour {
 		TxtMoves.enabled = true;
 		moves = 0;
 		
-		restartCount = 0;
-		
 		btnUndo.SetActive(true);
 		btnRedo.SetActive(true);
 		
@@ -447,8 +445,6 @@ public class GamePMNoAd : MonoBehaviour {
 		// Input stays blocked (STATUS_NULL) until AppearCells sets the status back to playing on
 		// the next invoke.
 		Invoke("AppearCells", 0.01f);
-
-		restartCount = 0;
 
 		ZeroAnalytics.StartLevel(pageIndex, level);
 		elapsed = 0;
@@ -1058,7 +1054,7 @@ public class GamePMNoAd : MonoBehaviour {
 
 		LoadSceneLevel();
 
-		if (level == 29) Invoke("ShowRate", 1f);
+		if (level == 29) ShowRate();
 
 	}
 	
@@ -1070,6 +1066,7 @@ public class GamePMNoAd : MonoBehaviour {
 		GameMain.InitialX = -320;
 		SetLevelSelectionMerged.PrevMode = mode;
 		SetLevelSelectionMerged.PrevPage = pageIndex;
+		SetLevelSelectionMerged.PrevLevel = level;
 		GameMain.PrevLevel = level;
 		LoadSceneLevel();
 	}
@@ -1234,8 +1231,8 @@ public class GamePMNoAd : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// RenderCell resets the moves, the undo history and restartCount, so the caller increments
-	/// restartCount before calling this and it is lost again here.
+	/// RenderCell resets the moves and the undo history; restartCount, counted by the caller, is
+	/// kept until a new level starts.
 	/// </summary>
 	void RestartLevel(bool withHint) {
 		IsPlaying = true;

@@ -62,7 +62,7 @@ public class LevelRenderer : MonoBehaviour {
 	void Render(){
 		sets=DataConfig.i.GetSets(page);
 		rows=DataConfig.i.Rows(page);
-		cols=DataConfig.i.Rows(page);
+		cols=DataConfig.i.Cols(page);
 		dotList=new List<GameObject>();
 		string c = string.Empty;
 		float space=56.0f;
@@ -90,7 +90,8 @@ public class LevelRenderer : MonoBehaviour {
 				obj.transform.GetComponent<BtnDotScript>().SetMove(c);
 				UIEventListener.Get(obj).onPress +=OnSelectLevel;
 				dotList.Add(obj);
-				obj.transform.GetComponent<BtnDotScript>().Status=DataConfig.STATUS_ACTIVE;
+				// Only the page's start dot opens; HandleSaved opens the ones next to finished levels.
+				obj.transform.GetComponent<BtnDotScript>().Status=(index==InitY*cols+initIndex)?DataConfig.STATUS_ACTIVE:DataConfig.STATUS_INACTIVE;
 			}
 		}
 		
@@ -109,16 +110,18 @@ public class LevelRenderer : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saved entries read "&lt;page&gt;-&lt;level&gt;". The prefix includes the dash, so page 1
-	/// does not match "12-4". On page 3, "3-12" gives level 12.
+	/// Saved entries are ZeroUtil.GetLevelId ids such as "N_0_3". The prefix ends at the last
+	/// underscore, so page 1 does not match "N_12_4". On page 3, "N_3_12" gives level 12.
 	/// </summary>
 	void HandleSaved() {
 		List<string> completedLevels = ZeroUserData.i.GetFinished();
 		List<int> completedDotIndexes = new List<int>();
+		string prefix = ZeroUtil.GetLevelId(mode, page, 0);
+		prefix = prefix.Substring(0, prefix.Length-1);
 		
 		foreach(string completedLevel in completedLevels) {
-			if(completedLevel.StartsWith(page + "-")) {
-				int level = int.Parse(completedLevel.Substring(page.ToString().Length+1));
+			if(completedLevel.StartsWith(prefix)) {
+				int level = int.Parse(completedLevel.Substring(prefix.Length));
 				completedDotIndexes.Add(level);
 				FindDotScript(level).Status=DataConfig.STATUS_COMPLETE;
 			}

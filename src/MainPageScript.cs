@@ -32,10 +32,14 @@ public class MainPageScript : MonoBehaviour {
 
 	void OnEnable(){
 		UIEventListener.Get(this.gameObject.transform.FindChild("Container").FindChild("btnStart").gameObject).onClick += OnMoveToLevel;
+		UIEventListener.Get(gameObject).onDrag += OnDragPage;
+		UIEventListener.Get(gameObject).onDragEnd += OnDragEndPage;
 	}
 	void OnDisable()
 	{
 		UIEventListener.Get(this.gameObject.transform.FindChild("Container").FindChild("btnStart").gameObject).onClick -= OnMoveToLevel;
+		UIEventListener.Get(gameObject).onDrag -= OnDragPage;
+		UIEventListener.Get(gameObject).onDragEnd -= OnDragEndPage;
 	}
 
 	// Use this for initialization

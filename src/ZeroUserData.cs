@@ -128,11 +128,11 @@ public class ZeroUserData {
 				return true;
 			}
 		}
-		// Set 3 is checked against page 2 using the level count of page 3 as the last index.
+		// Set 3 opens once the last level of page 2 is done.
 		if (pageIndex == 3) {
 
 			//ต้องจบ set ที่ 2 ถึงเล่น set ที่ 3 ได้
-			int totalLv = DataConfig.i.TotalLevels(3);
+			int totalLv = DataConfig.i.TotalLevels(2);
 			if( IsLevelComplete(mode, 2, totalLv-1)){
 				return true;
 			}

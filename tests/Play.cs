@@ -23,6 +23,7 @@ public sealed class Play : IDisposable
 	public Play(string scene = "SceneSplash") { Launch(scene); }
 
 	static Dictionary<FieldInfo, object> firstValues;
+	static HashSet<FieldInfo> emptyFirst;
 
 	/// <summary>A new start of the program: every static goes back to its first value (collections
 	/// that started empty are emptied), the prefs file stays.</summary>
@@ -30,18 +31,21 @@ public sealed class Play : IDisposable
 	{
 		if (firstValues == null) {
 			firstValues = new Dictionary<FieldInfo, object>();
+			emptyFirst = new HashSet<FieldInfo>();
 			foreach (Assembly asm in new[] { typeof(GamePMNoAd).Assembly, typeof(Engine).Assembly }) {
 				foreach (Type t in asm.GetTypes().Where(t => !t.IsGenericTypeDefinition && !t.IsEnum && !t.IsInterface)) {
 					RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-						if (!f.IsLiteral && !f.IsInitOnly) firstValues[f] = f.GetValue(null);
+						if (f.IsLiteral || f.IsInitOnly) continue;
+						firstValues[f] = f.GetValue(null);
+						if (firstValues[f] is ICollection c && c.Count == 0) emptyFirst.Add(f);
 					}
 				}
 			}
 		}
 		foreach (KeyValuePair<FieldInfo, object> first in firstValues) {
-			if (first.Value is ICollection c && c.Count == 0 && (c is IList || c is IDictionary)) {
-				if (c is IList list) list.Clear(); else ((IDictionary)c).Clear();
+			if (emptyFirst.Contains(first.Key)) {
+				if (first.Value is IList list) list.Clear(); else ((IDictionary)first.Value).Clear();
 			}
 			first.Key.SetValue(null, first.Value);
 		}

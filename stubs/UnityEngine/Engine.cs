@@ -40,7 +40,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Builds a prefab or scene: Awake and OnEnable wait until the whole tree stands.</summary>
-		public static T Build<T>(Func<T> build)
+		internal static T Build<T>(Func<T> build)
 		{
 			building++;
 			try { return build(); }

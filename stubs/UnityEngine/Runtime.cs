@@ -30,7 +30,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Prints one line for each thing a device or service is asked to do.</summary>
-	public static class Device
+	internal static class Device
 	{
 		public static void Print(string line) { Console.Out.WriteLine(line); }
 	}

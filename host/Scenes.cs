@@ -7,11 +7,6 @@ using UnityEngine;
 
 public static class Scenes
 {
-	public static readonly string[] Names = {
-		"SceneSplash", "SceneZero", "SceneGamePM", "ScenePager", "SceneSetSelect", "SceneDiffList",
-		"SceneDiffButtons", "ScenePageGrid", "SceneLevelSelect", "SceneStage", "SceneInventory"
-	};
-
 	public static void Register()
 	{
 		Engine.RegisterScene("SceneSplash", Splash);

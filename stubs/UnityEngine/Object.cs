@@ -33,8 +33,6 @@ namespace UnityEngine
 		bool active = true;
 		public Transform transform { get; }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;

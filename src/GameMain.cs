@@ -101,12 +101,14 @@ public class GameMain : MonoBehaviour {
 
 	public void Reset(){
 		gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().Refresh ();
+		// The level page shows the last difficulty played, NO SWEAT at first.
+		gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().SetDiff (GamePMNoAd.difficulty);
 		
 		// InitialX is non-zero only when returning from a game. The position and highlight are
 		// restored once, then InitialX is reset to 0.
 		if(InitialX!=0){
 			this.gameObject.transform.localPosition = new Vector3(InitialX,0,0);
-			gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().SetDiff (GamePMNoAd.difficulty);
+			currentPage = PAGE_LEVEL;
 			if(PrevLevel!=-1)
 			{
 				gameObject.transform.Find("ContainerLevel").GetComponent<DiffLevelRenderer> ().MarkLevel (PrevLevel);
@@ -149,11 +151,12 @@ public class GameMain : MonoBehaviour {
 	void OnDragEndPage(GameObject btn){
 		Debug.Log ("OnDragEndPage "+this.gameObject.transform.localPosition);
 		//Determine the target page
-		float currX = getPageX (currentPage);
-		// Offset from the current page's resting x, damped by 0.8 to match the drag scaling.
-		float deltaX = (this.gameObject.transform.localPosition.x - currX) * 0.8f;
+		float currX = getPageX (currentPage) * -1f - 320f;
+		// Offset from the current page's resting x (placed as MoveToPage does), damped by 0.8 to
+		// match the drag scaling. A drag to the left moves to the next page.
+		float deltaX = (currX - this.gameObject.transform.localPosition.x) * 0.8f;
 		currentPage = getTargetX(currentPage, deltaX);
-		float targetX = getPageX(currentPage);
+		float targetX = getPageX(currentPage) * -1f - 320f;
 		
 		TweenPosition tp = TweenPosition.Begin (gameObject, 0.2f, new Vector3(targetX, 0, 0));
 		tp.delay = 0.01f;
@@ -162,6 +165,7 @@ public class GameMain : MonoBehaviour {
 
 	public void MoveToX(float x){
 		Debug.Log ("MoveToX : "+x);
+		currentPage = Levels[Mathf.RoundToInt(x / -320f) + 1];
 		TweenPosition tp = TweenPosition.Begin (gameObject, 0.2f, new Vector3(x, 0, 0));
 	}
 

@@ -67,13 +67,14 @@ public class MainPageScript : MonoBehaviour {
 	
 	void OnDragEndPage(GameObject btn){
 		Debug.Log ("OnDragEndPage "+this.gameObject.transform.localPosition);
-		// The drag is measured from the page's resting x and damped by 0.8. A drag of 30 gives 24,
-		// which is past the 20 threshold, so it moves one index up.
-		float oldX = getPageX(currentPage);
-		float deltaX = (this.gameObject.transform.localPosition.x-oldX);
+		// The drag is measured from the page's resting x (placed as MoveToPage does) and damped by
+		// 0.8. A drag of 30 to the left gives 24, which is past the 20 threshold, so it moves one
+		// index up.
+		float oldX = getPageX(currentPage)*-1 - 320;
+		float deltaX = (oldX-this.gameObject.transform.localPosition.x);
 		deltaX *=0.8f;
 		currentPage = getTargetX(currentPage, deltaX);
-		float x = getPageX(currentPage);
+		float x = getPageX(currentPage)*-1 - 320;
 		if(x==320){
 			btnSound.SetActive(false);
 		}else
@@ -89,6 +90,7 @@ public class MainPageScript : MonoBehaviour {
 
 	public void MoveToX(float x){
 		Debug.Log("MoveToX : "+x);
+		currentPage = Levels[Mathf.RoundToInt(x / -320f) + 1];
 		TweenPosition.Begin(this.gameObject, 0.2f, new Vector3(x, 0, 0));
 		if(x==320){
 			btnSound.SetActive(false);

@@ -49,10 +49,17 @@ public class JobTests
 			p.Do("tap ContainerInfo/btnBack");
 			Assert.False(p.Active("ContainerInfo"));
 
-			p.Do("drag PageContainer -400 0", "wait 0.5");
+			p.Do("drag PageContainer -100 0", "wait 0.5");
 			Assert.Equal(-320f, p.Find("PageContainer").transform.localPosition.x);
-			p.Do("drag PageContainer 200 0", "wait 0.5");
+			Vector3 dot6 = p.Find("ContainerLevel/LevelContainer/6").transform.localPosition;
+			Assert.Equal((-60f, 90f), (dot6.x, dot6.y));
+			p.Do("drag PageContainer 100 0", "wait 0.5");
 			Assert.Equal(0f, p.Find("PageContainer").transform.localPosition.x);
+			p.Do("tap LevelContainer/0", "wait 0.5", "drag PageContainer 100 0", "wait 0.5");
+			Assert.Equal(0f, p.Find("PageContainer").transform.localPosition.x);
+			p.Do("drag PageContainer -100 0", "wait 0.5", "tap ContainerLevel/LevelContainer/0", "wait 1");
+			Assert.Equal("SceneGamePM", Engine.CurrentScene);
+			Assert.Equal(DataConfig.DIFF_NOSWEAT, GamePMNoAd.difficulty);
 		}
 	}
 
@@ -196,6 +203,8 @@ public class JobTests
 			Assert.Equal("levselect_1", p.Get<UISprite>("spriteLevelTitle").spriteName);
 			Assert.True(p.Active("ContainerLevel/LevelContainer/4/selected"));
 			Assert.Equal(120f, p.Find("ContainerLevel/LevelContainer/4").transform.localPosition.x);
+			p.Do("drag PageContainer 100 0", "wait 0.5");
+			Assert.Equal(0f, p.Find("PageContainer").transform.localPosition.x);
 
 			p.Open(1, 29);
 			p.Solve(1, 29);
@@ -270,8 +279,13 @@ public class JobTests
 	public void Job12_PagerSlidesToModesSetsAndLevels()
 	{
 		using (Play p = new Play("ScenePager")) {
-			p.Do("tap PageContainer/Container/btnStart", "wait 0.5");
+			p.Do("drag PageContainer -100 0", "wait 0.5");
 			Assert.Equal(-320f, p.Find("PageContainer").transform.localPosition.x);
+			p.Do("drag PageContainer 100 0", "wait 0.5", "tap PageContainer/Container/btnStart", "wait 0.5");
+			Assert.Equal(-320f, p.Find("PageContainer").transform.localPosition.x);
+			p.Do("drag PageContainer 100 0", "wait 0.5");
+			Assert.Equal(0f, p.Find("PageContainer").transform.localPosition.x);
+			p.Do("tap PageContainer/Container/btnStart", "wait 0.5");
 			Assert.Equal(16, p.Find("levelContainer").transform.childCount);
 			Assert.Equal("levelselection_pm", p.Get<UISprite>("levelContainer/8").spriteName);
 			p.Do("tap levelContainer/1", "wait 0.5");

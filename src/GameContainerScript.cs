@@ -38,6 +38,8 @@ public class GameContainerScript : MonoBehaviour {
 	}
 	
 	private void ToNext(GameObject btn){
+		if(level >= DataConfig.i.TotalLevels(DataConfig.DIFF_NOSWEAT))
+			return;
 		level++;
 		InitStage ();
 	}

@@ -96,6 +96,20 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void TheLastEarlyStageLeadsNowhereAndRefreshesItself()
+	{
+		using (Play p = new Play("SceneStage")) {
+			GameContainerScript.level = 30;
+			p.Do("scene SceneStage", "wait 0.1");
+			LevelData data = DataConfig.i.GetLevelData(DataConfig.MODE_NUMBER, 0, 29);
+			foreach (string cell in data.createSeq.Split(',').Reverse()) p.Do("tap BtnCell" + cell, "wait 0.6");
+			p.Do("tap btnNext", "tap BtnRefresh");
+			Assert.Equal("Moves : " + data.moves, p.Text("LabelMoves"));
+			Assert.Equal(data.Sets.Split(','), Enumerable.Range(0, 9).Select(i => p.Text("BtnCell" + i + "/Label")));
+		}
+	}
+
+	[Fact]
 	public void UndoReplaysTheKeptTapsAndANewTapDropsTheRedo()
 	{
 		using (Play p = new Play()) {

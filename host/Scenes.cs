@@ -119,7 +119,9 @@ public static class Scenes
 		Label("TxtDifficulty", go);
 		GameObject scroll = Obj("Scroll", go, 0, -43);
 		scroll.AddComponent<UIPanel>();
-		Obj("Grid", scroll).AddComponent<UIGrid>();
+		UIGrid grid = Obj("Grid", scroll).AddComponent<UIGrid>();
+		grid.cellWidth = 72;
+		grid.cellHeight = 72;
 		Sprite("barTop", go, "bar", 0, -43);
 		Sprite("barBottom", go, "bar");
 		return go;

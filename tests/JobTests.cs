@@ -328,7 +328,9 @@ public class JobTests
 		using (Play p = new Play("SceneDiffList")) {
 			ContainerDifficulty[] panels = Enumerable.Range(0, 4).Select(i => p.Get<ContainerDifficulty>("BtnAlignContainer/" + i)).ToArray();
 			Assert.Equal(new[] { true, false, false, false }, panels.Select(c => c.isOpen));
-			Assert.Equal(30, p.Find("BtnAlignContainer/2/Scroll/Grid").transform.childCount);
+			Transform grid = p.Find("BtnAlignContainer/2/Scroll/Grid").transform;
+			Assert.Equal(30, grid.childCount);
+			Assert.All(Enumerable.Range(1, 29), i => Assert.True(grid.GetChild(i).localPosition.x > grid.GetChild(i - 1).localPosition.x));
 			float y = panels[2].transform.localPosition.y;
 			p.Do("tap BtnAlignContainer/2", "wait 0.1", "tap BtnAlignContainer/3", "wait 1");
 			Assert.Equal(new[] { false, false, true, false }, panels.Select(c => c.isOpen));

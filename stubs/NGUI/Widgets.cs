@@ -37,7 +37,23 @@ public class UIPanel : UIRect
 	public float height { get { return baseClipRegion.w; } }
 }
 
-public class UIGrid : MonoBehaviour { }
+/// <summary>Places its children one cell apart, in child order, when it starts: maxPerLine to a
+/// row, or all in one row when it is 0.</summary>
+public class UIGrid : MonoBehaviour
+{
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+	public int maxPerLine;
+
+	void Start()
+	{
+		for (int i = 0; i < transform.childCount; i++) {
+			int x = maxPerLine > 0 ? i % maxPerLine : i;
+			int y = maxPerLine > 0 ? i / maxPerLine : 0;
+			transform.GetChild(i).localPosition = new Vector3(x * cellWidth, -y * cellHeight, 0);
+		}
+	}
+}
 
 /// <summary>Turns the OnPress/OnClick/OnDrag/OnDragEnd messages an object receives into
 /// delegate calls.</summary>

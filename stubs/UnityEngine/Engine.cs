@@ -136,13 +136,15 @@ namespace UnityEngine
 			foreach (Transform t in go.transform.children) Collect(t.gameObject, list);
 		}
 
-		/// <summary>One frame: Start, Update, due Invokes, tweens, then destruction and a requested
-		/// scene load at the end of the frame.</summary>
+		/// <summary>One frame: Start (also of what a Start creates), Update, due Invokes, tweens, then
+		/// destruction and a requested scene load at the end of the frame.</summary>
 		public static void Step()
 		{
 			Time.time += FrameTime;
-			foreach (MonoBehaviour mb in Live().ToArray()) {
-				if (!mb.started && mb.enabledState) {
+			MonoBehaviour[] starting;
+			while ((starting = Live().Where(mb => !mb.started && mb.enabledState).ToArray()).Length > 0) {
+				foreach (MonoBehaviour mb in starting) {
+					if (mb.started || !mb.enabledState) continue;
 					mb.started = true;
 					Call(mb, "Start");
 				}

@@ -171,8 +171,8 @@ public class ContainerDifficulty : MonoBehaviour {
 			barTop.SetActive (false);
 		}
 		// The clip is centred by offsetting it by half its height; for val 36 the offset is -18.
-		// Alpha val/to ramps to 1 while opening, but while closing, with to at 0.01, it reaches
-		// 7200 at the start.
+		// Alpha val/to ramps to 1 while opening; while closing the panel, already faded out, stays
+		// at 0.
 		LeanTween.value (Scroll, from, to, duration).setEase(LeanTweenType.easeInOutSine).setOnUpdate( (float val)=> {
 
 			rect.w = val;
@@ -184,7 +184,7 @@ public class ContainerDifficulty : MonoBehaviour {
 			posBar.y = -43f - val;
 			barBottom.transform.localPosition = posBar;
 			
-			panel.alpha = val / to;
+			panel.alpha = barVisible ? val / to : 0f;
 		}).setOnComplete (() => {
 			barBottom.SetActive(barVisible);
 			barTop.SetActive(barVisible);

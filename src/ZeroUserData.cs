@@ -71,14 +71,14 @@ public class ZeroUserData {
 			return true;
 		}
 
-		string id = ZeroUtil.GetLevelId (mode, pageIndex, level);
+		string id = ZeroUtil.GetLevelId (mode, pageIndex, level-1);
 
 
 		string str = PlayerPrefs.GetString (ZeroUserData.KEY_LEVEL_DATA, string.Empty);
 		List<string> finishedList = new List<string> ();
 		finishedList.AddRange (str.Split (","[0]));
 
-		if (level == 0) {
+		if (finishedList.IndexOf (id) > -1) {
 			return true;
 		}
 

@@ -336,6 +336,7 @@ public class JobTests
 			Assert.Equal(new[] { false, false, true, false }, panels.Select(c => c.isOpen));
 			Assert.Equal(143f, panels[2].BtnHeight, 2);
 			Assert.Equal(y + 72f, panels[2].transform.localPosition.y, 2);
+			Assert.Equal(0f, p.Get<UIPanel>("BtnAlignContainer/0/Scroll").alpha);
 			Assert.Equal("TOUGH", p.Text("BtnAlignContainer/2/TxtDifficulty"));
 		}
 	}

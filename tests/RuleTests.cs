@@ -158,6 +158,7 @@ public class RuleTests
 			Assert.False(data.IsLevelActive(DataConfig.MODE_NUMBER, 1, 5));
 			data.SaveFinished(DataConfig.MODE_NUMBER, 1, 4);
 			Assert.True(data.IsLevelActive(DataConfig.MODE_NUMBER, 1, 5));
+			Assert.Equal(new[] { true, false }, new[] { 5, 6 }.Select(l => data.IsActive(DataConfig.MODE_NUMBER, 1, l)));
 			Assert.False(data.IsLevelActive(DataConfig.MODE_PM, 1, 5));
 
 			data.SaveFinished(DataConfig.MODE_PM, 0, 29);

@@ -76,13 +76,13 @@ public class BtnSoundScript : MonoBehaviour {
 		}
 	}
 	
-	// check flag and change color
+	// check flag and change color, stopping a colour tween that would paint over it
 	private void UpdateIcon(bool flag) {
 		if (flag) { // later, we will use difficulty stored in activity, not this class to reduce bug
-			left.GetComponent<UISprite>().color 		= ZeroUtil.HexToColor(HexColorActive);
+			TweenColor.Begin(left, 0f, ZeroUtil.HexToColor(HexColorActive));
 			right.SetActive(true);
 		} else {
-			left.GetComponent<UISprite>().color 		= ZeroUtil.HexToColor(HexColorInactive);
+			TweenColor.Begin(left, 0f, ZeroUtil.HexToColor(HexColorInactive));
 			right.SetActive(false);
 		}
 	}

@@ -37,9 +37,8 @@ public class BtnStartSplash : MonoBehaviour {
 		
 		btnBg.transform.GetComponent<UISprite>().fillAmount = progress;
 		
-		// Clearing isPressed means the load is requested once, but progress stays at or above 1,
-		// so later frames request it again.
-		if (progress >= 1.0f) {
+		// Clearing isPressed means the load is requested once; progress stays full.
+		if (isPressed && progress >= 1.0f) {
 			isPressed 	= false;
 			MoveOn();
 		}

@@ -107,9 +107,9 @@ public class DiffLevelRenderer : MonoBehaviour {
 			lengthTwo = 3;
 		}
 		
-		// Integer division happens before rounding. For example, 30 levels / 5 columns gives 6
-		// rows, and 7 / 5 gives 1.
-		int lengthY = Mathf.RoundToInt(levelMax/lengthTwo);
+		// A partial last row counts. For example, 30 levels / 5 columns gives 6 rows, and 7 / 5
+		// gives 2.
+		int lengthY = Mathf.CeilToInt((float)levelMax/lengthTwo);
 		// Centres the grid on the container. With 5 columns at 60 width, x runs from -120 to 120.
 		// With 6 rows, y starts at 150 and steps down.
 		float offsetX = (float)(lengthTwo-1) * blockWidth/2f * -1f;

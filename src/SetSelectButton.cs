@@ -43,6 +43,7 @@ public class SetSelectButton : MonoBehaviour {
 			unlockAnim.transform.GetComponent<UISprite> ().spriteName = "levelselection_number_locked";
 		}
 
+		unlockAnim.SetActive (true);
 		unlockAnim.transform.GetComponent<UISprite> ().alpha = 1;
 
 		Invoke ("LaunchAnim", 0.2f);
